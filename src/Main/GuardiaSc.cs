@@ -53,9 +53,7 @@ namespace Prisma.Main{
         attack = false;
         target = pointA;
         warn = false;
-        // endwarn true on reset makes the guard head for the player at chase pace until a check
-        // clears it.
-        endwarn = true;
+        endwarn = false;
         checking = false;
       }
 

@@ -252,6 +252,7 @@ namespace Prisma.Main
         }
         public void Prismarob()
         {
+            GGPrisma = true;
             prisma.SetActive(false);
             // victory[0] plays on the theft and victory[1] on the window, so the array needs at
             // least two clips.

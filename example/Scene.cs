@@ -76,10 +76,14 @@ public class Scene {
 		var o = new GameObject(name);
 		o.transform.position = new Vector3(x, y, 0);
 		foreach(var type in components){
-			typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(o, null);
+			Add(o, type);
 		}
 		all.Add(o);
 		return o;
+	}
+
+	static Component Add(GameObject o, System.Type type){
+		return (Component)typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(o, null);
 	}
 
 	static void Box(GameObject o, float width, float height, bool trigger){
@@ -112,7 +116,7 @@ public class Scene {
 		var o = Trigger(name, x, y, width);
 		o.AddComponent<Animator>().runtimeAnimatorController = Controller(name, null, clips);
 		o.AddComponent<AudioSource>().clip = Clips("LiftHum")[0];
-		Set((Component)typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(script).Invoke(o, null), door, ("mng", manager));
+		Set(Add(o, script), door, ("mng", manager));
 		return o;
 	}
 

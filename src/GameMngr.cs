@@ -214,7 +214,7 @@ namespace Prisma {
       // Guards are frozen during the 5 s restore window.
       if(!restore){
       for(int b=0;b<guardias.Length;b++){
-      warn[b] = guardias[b].GetComponent<GuardiaSc>().Warn();
+      warn[b] = guardias[b].GetComponent<GuardiaSc>().RWarn();
       endwarn[b] = guardias[b].GetComponent<GuardiaSc>().REndWarn();
       checking[b] = guardias[b].GetComponent<GuardiaSc>().RCheck();
       attack[b] = guardias[b].GetComponent<GuardiaSc>().RAttack();

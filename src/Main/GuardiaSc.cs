@@ -61,7 +61,7 @@ namespace Prisma.Main{
         return target;
       }
 
-      public bool Warn(){
+      public bool RWarn(){
         return warn;
       }
 

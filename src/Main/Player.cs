@@ -112,13 +112,13 @@ namespace Prisma.Main
             {
                 if (GameMngr.playeract && run == false && hidden == false && !Pad.padact)
                 {
-                    StartCoroutine(TurnL(1));
+                    StartCoroutine(StepL(1));
                     anim.SetTrigger("Walking");
                     sanim.SetTrigger("Walk");
                 }
                 else if (GameMngr.playeract && run == true && hidden == false && !Pad.padact)
                 {
-                    StartCoroutine(TurnL(2));
+                    StartCoroutine(StepL(2));
                     sanim.SetTrigger("Run");
                 }
                 // Clamp runs after the move, keeping x within -4 to 4.5 whichever branch ran.
@@ -126,7 +126,7 @@ namespace Prisma.Main
                 rend.flipX = true;
             }
         }
-        private IEnumerator TurnL(int v)
+        private IEnumerator StepL(int v)
         {
             // The step happens on the coroutine's first frame and the wait after it delays
             // nothing. At movspeed 0.3, running (v 2) and deltaTime 0.02, one press moves 0.3 * 2
@@ -134,7 +134,7 @@ namespace Prisma.Main
             gameObject.transform.Translate(Vector2.left * movspeed * v * Time.deltaTime);
             yield return new WaitForSeconds(0.5f);
         }
-        private IEnumerator TurnR(int v)
+        private IEnumerator StepR(int v)
         {
             gameObject.transform.Translate(Vector2.right * movspeed * v * Time.deltaTime);
             yield return new WaitForSeconds(0.5f);
@@ -145,13 +145,13 @@ namespace Prisma.Main
             {
                 if (GameMngr.playeract && run == false && hidden == false && !Pad.padact)
                 {
-                    StartCoroutine(TurnR(1));
+                    StartCoroutine(StepR(1));
                     anim.SetTrigger("Walking");
                     sanim.SetTrigger("Walk");
                 }
                 else if (GameMngr.playeract && run == true && hidden == false && !Pad.padact)
                 {
-                    StartCoroutine(TurnR(2));
+                    StartCoroutine(StepR(2));
                     sanim.SetTrigger("Run");
                 }
                 gameObject.transform.position = new Vector2(Mathf.Clamp(gameObject.transform.position.x, -4, 4.5f), gameObject.transform.position.y);

@@ -145,7 +145,7 @@ namespace Prisma.Main{
           // Closing the panel always opens the level door; no comparison against the target wave
           // is made.
           if(pad.activeSelf){
-            StartCoroutine(Check());
+            StartCoroutine(OpenDoor());
             pad.SetActive(false);
             }
             else{
@@ -158,7 +158,7 @@ namespace Prisma.Main{
             padact = pad.activeSelf;
         }
 
-        IEnumerator Check(){
+        IEnumerator OpenDoor(){
           source.Stop();
           source.clip = clips[1];
           // Door index is level minus one, so door needs one entry per puzzle level.

@@ -28,7 +28,7 @@ public class Elevator : MonoBehaviour{
     }
 
     /// <summary>
-    /// Called at the top of the ride, presumably from an animation event, to advance the level.
+    /// Called by the ride's animation event at the top, to advance the level.
     /// </summary>
     public void ElevTop(){
       mng.GetComponent<GameMngr>().LevelUp();

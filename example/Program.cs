@@ -53,8 +53,12 @@ IEnumerable<(string, string)> State(){
 	}
 	var c = scene.mainCamera.transform.position;
 	yield return ("camera", $"camera ({c.x:0.00}, {c.y:0.00}, {c.z:0.00})");
-	var wave = scene.hwave.GetComponent<Renderer>().material;
-	yield return ("pad", Pad.padact ? $"pad scale {wave.GetTextureScale("_MainTex").x},{wave.GetTextureScale("_MainTex").y} speed {wave.GetInt("_ScrollXSpeed")}" : "pad closed");
+	yield return ("pad", Pad.padact ? $"pad {Wave(scene.hwave)}, target {Wave(scene.wave)}" : "pad closed");
+}
+
+string Wave(GameObject o){
+	var wave = o.GetComponent<Renderer>().material;
+	return $"scale {wave.GetTextureScale("_MainTex").x},{wave.GetTextureScale("_MainTex").y} speed {wave.GetInt("_ScrollXSpeed")}";
 }
 
 string At(GameObject o){

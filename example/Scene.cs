@@ -15,7 +15,7 @@ public class Scene {
 	/// </summary>
 	public static readonly float[] floors = { 1, 4.1f, 6.4f, 10.55f };
 	public readonly List<GameObject> all = new List<GameObject>();
-	public readonly GameObject manager, mainCamera, thief, ring, menu, canvas, prize, hwave;
+	public readonly GameObject manager, mainCamera, thief, ring, menu, canvas, prize, wave, hwave;
 	public readonly GameObject[] guards, cameras, lifts, liftDoors, doors;
 	public readonly AudioClip[] ambient = Clips("Ambient1", "Ambient2", "Ambient3", "VictoryMusic");
 	public readonly AudioClip[] thiefFx = Clips("Death"), victory = Clips("PrismaGone", "WindowBreak");
@@ -57,7 +57,7 @@ public class Scene {
 
 		var pad = Make("PadPanel", 0, 0);
 		pad.SetActive(false);
-		var wave = Make("wave", 0, 0, typeof(Renderer));
+		wave = Make("wave", 0, 0, typeof(Renderer));
 		hwave = Make("hwave", 0, 0, typeof(Renderer));
 		Set(manager.AddComponent<GameMngr>(), ("player", thief), ("cam", mainCamera), ("ambient", ambient), ("security", cameras),
 			("elevator", lifts), ("mainmenu", menu));

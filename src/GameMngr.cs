@@ -49,6 +49,7 @@ namespace Prisma {
     AudioSource camsource;
     bool alarm;
     bool restore;
+    int keyFrame;
     [SerializeField]
     GameObject[] security;
     [SerializeField]
@@ -137,6 +138,11 @@ namespace Prisma {
     /// more than once a frame.
     /// </summary>
     private void OnGUI(){
+      // A key stays down all frame, so with the pad open only the frame's first OnGUI reads keys.
+      if(Pad.padact && keyFrame == Time.frameCount){
+        return;
+      }
+      keyFrame = Time.frameCount;
       // With the pad closed arrows repeat while held for walking; with it open they fire once per
       // press to step puzzle values.
       if(!Pad.padact){
@@ -278,9 +284,9 @@ namespace Prisma {
         ganim[b].SetBool("Walking",false);
       }
 
-      // Checked inside the guard loop, so with several guards one E press may fire onHid and onPad
-      // more than once.
-      if(Input.GetKeyDown(KeyCode.E)){
+      // Checked inside the guard loop, so only the first guard's pass reads E: one press fires onHid
+      // and onPad once.
+      if(b == 0 && Input.GetKeyDown(KeyCode.E)){
         // A disabled player collider counts as already hidden, so E then toggles back out.
         if(player.GetComponent<Player>().RHidOK() || !player.GetComponent<BoxCollider2D>().isActiveAndEnabled){
           if(onHid !=null){

@@ -1,5 +1,7 @@
 using System;
+using System.Reflection;
 using UnityEngine;
+using Prisma;
 using Prisma.Main;
 using Xunit;
 using static Play;
@@ -17,7 +19,7 @@ public class PadTests {
 	}
 
 	[Fact]
-	public void APanelOpensForTuningAndClosingItOpensTheFloorsDoor(){
+	public void APanelOpensForTuningAndClosingItMatchedOpensTheFloorsDoor(){
 		var scene = Started();
 		Press(KeyCode.E);
 		Assert.False(Pad.padact);
@@ -25,10 +27,18 @@ public class PadTests {
 		Until(() => X(scene.thief) > -1.5f, 200, KeyCode.W, KeyCode.RightArrow);
 		Press(KeyCode.E);
 		Assert.True(Pad.padact);
-		Assert.StartsWith("PadOpen", scene.manager.GetComponent<AudioSource>().played[^1]);
+		Assert.StartsWith("PadOpen", Assert.Single(scene.manager.GetComponent<AudioSource>().played));
 		var scale = Wave(scene).GetTextureScale("_MainTex");
 		Press(KeyCode.RightArrow);
 		Assert.NotEqual(scale.x, Wave(scene).GetTextureScale("_MainTex").x);
+		Solve(scene);
+		Press(KeyCode.RightArrow);
+		Press(KeyCode.E);
+		Assert.False(Pad.padact);
+		Assert.Empty(scene.doors[0].GetComponent<Animator>().fired);
+
+		Press(KeyCode.E);
+		Press(KeyCode.LeftArrow);
 		Press(KeyCode.E);
 		Assert.False(Pad.padact);
 		Assert.Contains("Open", scene.doors[0].GetComponent<Animator>().fired);
@@ -37,6 +47,7 @@ public class PadTests {
 		ToLevel2(scene);
 		Until(() => X(scene.thief) > -2.2f, 200, KeyCode.W, KeyCode.RightArrow);
 		Press(KeyCode.E);
+		Solve(scene);
 		Press(KeyCode.E);
 		Assert.False(Pad.padact);
 		Assert.Contains("Open2", scene.doors[1].GetComponent<Animator>().fired);
@@ -71,10 +82,16 @@ public class PadTests {
 		Frames(10, KeyCode.RightArrow);
 		Assert.Equal((scale + 1) % 5, Wave(scene).GetTextureScale("_MainTex").x);
 		Assert.Equal(x, X(scene.thief));
+		// Unity calls OnGUI more than once a frame; a second pass must not step the value again.
+		Frames(1);
+		Frames(1, KeyCode.RightArrow);
+		typeof(GameMngr).GetMethod("OnGUI", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(scene.Mngr, null);
+		Frames(1);
+		Assert.Equal((scale + 2) % 5, Wave(scene).GetTextureScale("_MainTex").x);
 
 		Press(KeyCode.E);
 		Frames(10, KeyCode.RightArrow);
-		Assert.Equal((scale + 1) % 5, Wave(scene).GetTextureScale("_MainTex").x);
+		Assert.Equal((scale + 2) % 5, Wave(scene).GetTextureScale("_MainTex").x);
 		Assert.Equal(x + 0.06f, X(scene.thief), 3);
 	}
 }

@@ -39,6 +39,23 @@ static class Play {
 	}
 
 	/// <summary>
+	/// With the panel open, tunes the thief's wave to the target's.
+	/// </summary>
+	public static void Solve(Scene scene){
+		Material target = scene.wave.GetComponent<Renderer>().material, wave = scene.hwave.GetComponent<Renderer>().material;
+		Tune(KeyCode.RightArrow, () => wave.GetTextureScale("_MainTex").x == target.GetTextureScale("_MainTex").x);
+		Tune(KeyCode.UpArrow, () => wave.GetTextureScale("_MainTex").y == target.GetTextureScale("_MainTex").y);
+		Tune(KeyCode.D, () => wave.GetInt("_ScrollXSpeed") == target.GetInt("_ScrollXSpeed"));
+	}
+
+	static void Tune(KeyCode key, Func<bool> matched){
+		for(int i = 0; !matched(); i++){
+			Assert.True(i < 5, $"{key} never matches the target");
+			Press(key);
+		}
+	}
+
+	/// <summary>
 	/// Walks left into the first lift and rides it up.
 	/// </summary>
 	public static void ToLevel2(Scene scene){
@@ -60,6 +77,7 @@ static class Play {
 	public static void ToLevel4(Scene scene){
 		Until(() => X(scene.thief) < -1.3f, 200, KeyCode.W, KeyCode.LeftArrow);
 		Press(KeyCode.E);
+		Solve(scene);
 		Press(KeyCode.E);
 		Until(() => scene.liftDoors[2].GetComponent<Animator>().fired.Contains("Close3"), 200, KeyCode.W, KeyCode.RightArrow);
 		Until(() => scene.Mngr.RLevel() == 4, 200);

@@ -142,10 +142,12 @@ namespace Prisma.Main{
         }
 
         void OnPad(){
-          // Closing the panel always opens the level door; no comparison against the target wave
-          // is made.
+          // Closing the panel opens the level door only when the player's wave matches the target.
           if(pad.activeSelf){
-            StartCoroutine(OpenDoor());
+            Material target = wave.GetComponent<Renderer>().material;
+            if(target.GetTextureScale("_MainTex").x == scaleX && target.GetTextureScale("_MainTex").y == scaleY && target.GetInt("_ScrollXSpeed") == speedX){
+              StartCoroutine(OpenDoor());
+            }
             pad.SetActive(false);
             }
             else{
@@ -161,6 +163,7 @@ namespace Prisma.Main{
         IEnumerator OpenDoor(){
           source.Stop();
           source.clip = clips[1];
+          source.Play();
           // Door index is level minus one, so door needs one entry per puzzle level.
           door[gameObject.GetComponent<GameMngr>().RLevel()-1].GetComponent<AudioSource>().Play();
           switch(GetComponent<GameMngr>().RLevel()){

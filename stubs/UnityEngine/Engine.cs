@@ -38,6 +38,7 @@ namespace UnityEngine {
 		/// </summary>
 		public static void Step(float deltaTime, params KeyCode[] keys){
 			Time.deltaTime = deltaTime;
+			Time.frameCount++;
 			time += deltaTime;
 			last = held;
 			held = new HashSet<KeyCode>(keys);
